@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class AnimatedRider : MonoBehaviour {
+	
+	// Use this for initialization
+	protected void Start () {
+		useGUILayout = false;
+		StartCoroutine(animate());
+	}
+	
+	/// <summary>
+	/// Never picks the clip that is already playing, so a single-clip animation loops forever here.
+	/// </summary>
+	IEnumerator animate()
+	{
+		List<AnimationState> states = new List<AnimationState>();
+		
+		foreach (AnimationState state in animation) {
+			states.Add(state);
+		}
+		
+		while (true) {
+			AnimationState next = null;
+			do {
+				next = states[Random.Range(0,states.Count)];
+			} while (next.enabled);
+			animation.CrossFade(next.name,1.5f);
+			// Starts the next fade before the clip ends: a 2 s clip switches after 1.7 s.
+			yield return new WaitForSeconds(next.length*0.85f);
+		}
+		
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only a tab order value for other scripts to read.
+/// </summary>
+public class XPButton : MonoBehaviour {
+	public int tabOrder;
+}
