@@ -200,12 +200,12 @@ public class Bezier : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Spreads points evenly along z from the first point; uses total/Length, so the last point
-	/// ends one step short of its old z.
+	/// Spreads points evenly along z from the first point; n points have n-1 steps, so the last
+	/// point keeps its z.
 	/// </summary>
 	public void Clean()
 	{
-		float z = (points[points.Length-1].z - points[0].z)/points.Length;
+		float z = (points[points.Length-1].z - points[0].z)/(points.Length-1);
 		
 		for (var k = 1; k < points.Length; k++) {
 			points[k]= points[k-1] + new Vector3(0,0,z);

@@ -155,7 +155,7 @@ public class Controller : MonoBehaviour
 				acc = Input.acceleration;
 			}
 			
-			// Tilt is five times the negated y of gravity, clamped to [-1, 1]; a y of -0.1 gives
+			// Tilt is five times the negated y of gravity, clamped to [-1, 1]; a y of -0.2 gives
 			// full tilt of 1, and a y of 0.04 gives -0.2.
 			tilt = Mathf.Min(1, Mathf.Max(-1, -acc.y*5));
 		}
