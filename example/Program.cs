@@ -118,7 +118,12 @@ public static class Program
 				find(rest).SendMessage("OnTriggerEnter", bike, SendMessageOptions.DontRequireReceiver);
 				break;
 			case "hit":
-				hit(find(line.Substring(4, line.LastIndexOf(' ') - 4)), number(words[words.Length - 1]));
+			case "roll":
+				string body = line.Substring(words[0].Length + 1, line.LastIndexOf(' ') - words[0].Length - 1);
+				collide(find(body), number(words[words.Length - 1]), words[0] == "hit" ? "OnCollisionEnter" : "OnCollisionStay");
+				break;
+			case "leave":
+				collide(find(rest), 0, "OnCollisionExit");
 				break;
 			case "wait":
 				for (int i = (int)Math.Round(number(rest) / Player.frameTime); i > 0; i--) frame();
@@ -209,14 +214,14 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The object hits the land at the speed.
+	/// The object hits, rolls on or leaves the land, at the speed.
 	/// </summary>
-	static void hit(GameObject go, float speed)
+	static void collide(GameObject go, float speed, string message)
 	{
 		Vector3 velocity = new Vector3(0, speed, 0);
 		ContactPoint contact = new ContactPoint() { point = go.transform.position, normal = Vector3.up };
 		Collision collision = new Collision() { relativeVelocity = velocity, impactForceSum = velocity, contacts = new ContactPoint[] { contact } };
 		collision.collider = find("Land").GetComponent<Collider>();
-		go.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage(message, collision, SendMessageOptions.DontRequireReceiver);
 	}
 }

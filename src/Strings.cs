@@ -23,6 +23,8 @@ public static class Strings
 		{"Restart", "다시 시작"},
 		{"Start over", "처음부터"},
 		{"Exit", "나가기"},
+		{"Crash!", "넘어졌어요!"},
+		{"Finish!", "완주!"},
 		{"Download", "다운로드"},
 		{"Quit", "종료"}
 	};

@@ -70,6 +70,8 @@ public class LevelTests : GameTest
 		Assert.InRange(controller.distanceTime, time - 4, time - 3.9f);
 		Assert.Contains("sound wheel hit", Said());
 		Assert.True(Find<Wheel>("Rear wheel").dirt.emit);
+		Do("roll Rear wheel 1");
+		Assert.False(Find<Wheel>("Rear wheel").dirt.emit);
 		Do("hit Rear wheel 2", "hit Bike 4");
 		Assert.DoesNotContain("sound", Said());
 		Do("hit Bike 5");
