@@ -1,12 +1,12 @@
 // The start: plays the engine's part. It registers the scenes, runs the frames and hands the game
 // the player's input, read as typed lines (the README lists them).
 using System;
-using Object = UnityEngine.Object;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
