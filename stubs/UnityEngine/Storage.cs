@@ -63,11 +63,11 @@ namespace UnityEngine
 		{
 			WWW www = new WWW { started = Time.realtimeSinceStartup };
 			www.cacheFile = Path.Combine(cacheFolder, Uri.EscapeDataString(url) + "." + version);
-			bool local = File.Exists(www.cacheFile) || url.StartsWith("file://");
-			string file = File.Exists(www.cacheFile) ? www.cacheFile : url.StartsWith("file://") ? url.Substring(7) : Path.Combine(serverFolder, new Uri(url).AbsolutePath.TrimStart('/'));
+			bool cached = File.Exists(www.cacheFile), local = url.StartsWith("file://");
+			string file = cached ? www.cacheFile : local ? url.Substring(7) : Path.Combine(serverFolder, new Uri(url).AbsolutePath.TrimStart('/'));
 			if (!File.Exists(file)) www.error = "Could not connect to " + url;
 			else www.bytes = File.ReadAllBytes(file);
-			if (local) www.started = float.NegativeInfinity;
+			if (cached || local) www.started = float.NegativeInfinity;
 			return www;
 		}
 
