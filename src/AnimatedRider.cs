@@ -11,7 +11,7 @@ public class AnimatedRider : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Never picks the clip that is already playing, so a single-clip animation loops forever here.
+	/// Picks a clip that is not playing, while there is one.
 	/// </summary>
 	IEnumerator animate()
 	{
@@ -25,7 +25,7 @@ public class AnimatedRider : MonoBehaviour {
 			AnimationState next = null;
 			do {
 				next = states[Random.Range(0,states.Count)];
-			} while (next.enabled);
+			} while (next.enabled && states.Exists(s => !s.enabled));
 			animation.CrossFade(next.name,1.5f);
 			// Starts the next fade before the clip ends: a 2 s clip switches after 1.7 s.
 			yield return new WaitForSeconds(next.length*0.85f);

@@ -32,9 +32,8 @@ public class HingeJointCreator : MonoBehaviour
 		joint.axis = axis;
 		joint.anchor = anchor;
 		
-		joint.lowTwistLimit = new SoftJointLimit() { limit = 20 };
-		// The high twist limit is set to -20 and the low one to 20.
-		joint.highTwistLimit = new SoftJointLimit() { limit = -20 };
+		joint.lowTwistLimit = new SoftJointLimit() { limit = -20 };
+		joint.highTwistLimit = new SoftJointLimit() { limit = 20 };
 		
 		joint.swing1Limit = new SoftJointLimit() { limit = 45 };
 		joint.swing2Limit = new SoftJointLimit() { limit = 45 };

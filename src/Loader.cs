@@ -45,7 +45,7 @@ public class Loader : MonoBehaviour {
 		WWW download = WWW.LoadFromCacheOrDownload (url, downloadVersion);
 		
 		yield return new WaitForSeconds (2);
-		if (!download.isDone) {
+		if (!download.isDone || download.error != null) {
 			download.Dispose ();
 			UIPanelManager.instance.BringIn ("Start");
 			yield break;
@@ -68,6 +68,7 @@ public class Loader : MonoBehaviour {
 		
 		text.Text = "Download levels...";
 		yield return download;
+		if (download.error != null) yield break;
 		text.Text = "Done!";
 
 		AsyncOperation async = Application.LoadLevelAsync ("Menu");

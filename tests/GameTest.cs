@@ -31,11 +31,18 @@ public abstract class GameTest : IDisposable
 		Program.Begin(folder, Server);
 	}
 
+	protected void Bundle(int size)
+	{
+		Directory.CreateDirectory(Server);
+		File.WriteAllBytes(Path.Combine(Server, LevelInfo.GetAssetBundleName()), new byte[size]);
+	}
+
 	/// <summary>
-	/// With no bundle on the level server the download ends in an error, and the menu opens.
+	/// With a small bundle on the level server the download ends at once, and the menu opens.
 	/// </summary>
 	protected void Menu(params string[] setup)
 	{
+		Bundle(100);
 		Begin();
 		Program.Do(setup);
 		Program.Do("wait 2.3");

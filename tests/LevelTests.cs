@@ -9,6 +9,8 @@ public class LevelTests : GameTest
 		Controller controller = Level(true);
 		Bike bike = controller.bike;
 		Assert.NotEmpty(controller.GetComponentsInChildren<Note>());
+		CharacterJoint joint = Find<CharacterJoint>();
+		Assert.True(joint.lowTwistLimit.limit < joint.highTwistLimit.limit);
 		Do("hold Space");
 		Assert.Equal(1, bike.throttle);
 		Assert.True(bike.rigidbody.velocity.y > 0);

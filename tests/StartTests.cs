@@ -1,4 +1,4 @@
-using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -8,8 +8,14 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartupOpensTheMenuWhenTheBundleIsCachedElseOffersTheDownload()
 	{
-		Directory.CreateDirectory(Server);
-		File.WriteAllBytes(Path.Combine(Server, LevelInfo.GetAssetBundleName()), new byte[3000]);
+		Begin();
+		Do("wait 2.1");
+		Assert.Equal("Start", Panel);
+		Do("tap Download", "wait 1");
+		Assert.Equal("Loader", Application.loadedLevelName);
+		Assert.StartsWith("Could not connect", Find<SpriteText>("Status").Text);
+
+		Bundle(3000);
 		WWW.bytesPerSecond = 1000;
 		Begin();
 		Do("wait 2.1");
@@ -95,6 +101,10 @@ public class StartTests : GameTest
 		int playing = 0;
 		foreach (AnimationState state in Find<AnimatedRider>().animation) if (state.enabled) playing++;
 		Assert.Equal(1, playing);
+		Animation single = new GameObject("One clip").AddComponent<Animation>();
+		single.AddClip(new AnimationClip() { name = "idle", length = 2 }, "idle");
+		single.gameObject.AddComponent<AnimatedRider>();
+		Assert.True(Task.Run(() => Do("wait 2")).Wait(5000));
 
 		Application.Quit();
 		Menu("social on");

@@ -54,8 +54,8 @@ namespace UnityEngine
 	{
 		public static string serverFolder = "server", cacheFolder = "cache";
 		public static float bytesPerSecond = 1000000;
-		public string error;
 		byte[] bytes;
+		string failure;
 		float started;
 		string cacheFile;
 
@@ -65,11 +65,16 @@ namespace UnityEngine
 			www.cacheFile = Path.Combine(cacheFolder, Uri.EscapeDataString(url) + "." + version);
 			bool cached = File.Exists(www.cacheFile), local = url.StartsWith("file://");
 			string file = cached ? www.cacheFile : local ? url.Substring(7) : Path.Combine(serverFolder, new Uri(url).AbsolutePath.TrimStart('/'));
-			if (!File.Exists(file)) www.error = "Could not connect to " + url;
+			if (!File.Exists(file)) www.failure = "Could not connect to " + url;
 			else www.bytes = File.ReadAllBytes(file);
 			if (cached || local) www.started = float.NegativeInfinity;
 			return www;
 		}
+
+		/// <summary>
+		/// A failure shows from the next frame on, as the download ends.
+		/// </summary>
+		public string error { get { return Time.realtimeSinceStartup > started ? failure : null; } }
 
 		public float progress {
 			get { return bytes == null ? 0 : Mathf.Min(1, (Time.realtimeSinceStartup - started) * bytesPerSecond / Mathf.Max(1, bytes.Length)); }
