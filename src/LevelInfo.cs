@@ -84,8 +84,7 @@ public class LevelInfo
 	
 	public static string GetBundleID()
 	{
-		string result = bundleID;
-		return result;
+		return bundleID;
 	}
 	
 	/// <summary>
@@ -104,8 +103,7 @@ public class LevelInfo
 	
 	public static string GetProductName()
 	{
-		string result = "TrialX2";
-		return result;
+		return "TrialX2";
 	}
 	
 	/// <summary>
